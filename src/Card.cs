@@ -7,7 +7,7 @@ namespace RecyclingIsMurder
     /// Pickable card; while held it is parented to the player's active hand and listed in the
     /// controller's inventory.
     /// </summary>
-    public class Card : Interactive, IInteractive
+    public class Card : Interactive, IInteractive, ICollectible
     {
 
         public TileType tileType;

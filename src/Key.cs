@@ -6,7 +6,7 @@ namespace RecyclingIsMurder
     /// A pickable key that is parented to the active hand while held and returns to its start pose
     /// when released.
     /// </summary>
-    public class Key : Interactive
+    public class Key : Interactive, ICollectible
     {
         public KeyType keyType;
 

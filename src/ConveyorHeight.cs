@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RecyclingIsMurder
+{
+    public enum ConveyorHeight
+    {
+        Hidden, Low, High, Turn
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RecyclingIsMurder
+{
+    public enum ConveyorPosition
+    {
+        A, B, C
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace RecyclingIsMurder
+{
+    public class Draggable : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RecyclingIsMurder
+{
+    public enum Handgesture
+    {
+        Resting, Moving, Retreating, Grabbed
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RecyclingIsMurder
+{
+    public enum HighlightMode
+    {
+        None, Selected
+    }
+}

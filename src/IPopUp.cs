@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace RecyclingIsMurder
+{
+    public interface IPopUp
+    {
+        void ShowPopUp();
+        void HidePopUp();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RecyclingIsMurder
+{
+    public enum KeyType
+    {
+        A, B, C, D
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RecyclingIsMurder
+{
+    public enum StatusLightState
+    {
+        Closed, Open, Warning, Off
+    }
+}
