@@ -126,6 +126,7 @@ namespace RecyclingIsMurder
             }
 			GetInput();
 			CheckTeleport();
+			Crouch();
 			// Movement ignores small stick values itself, so a zero or near-zero vector here is
 			// harmless.
 			movement.MoveCharacter(moveVector);
@@ -197,9 +198,6 @@ namespace RecyclingIsMurder
 			}
 		}
 
-		/// <summary>
-		/// Crouch is not called from Update, so nothing in the shown code toggles crouching.
-		/// </summary>
 		private void Crouch() {
 			if (crouchButton) {
 				crouching = !crouching;
@@ -285,6 +283,7 @@ namespace RecyclingIsMurder
 						break;
 					case "Resume" :
 						Debug.Log("Menu: Resume");
+						menu.ResumeGame();
 						break;
 					case "Exit" :
 						Debug.Log("Menu: Exit");

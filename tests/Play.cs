@@ -32,6 +32,13 @@ static class Play
         Engine.Release(key);
     }
 
+    public static void Mouse(int button)
+    {
+        Engine.PressMouse(button);
+        Frames(1);
+        Engine.ReleaseMouse(button);
+    }
+
     public static void Axis(string action, float value, int frames)
     {
         Engine.SetAxis(action, value);
