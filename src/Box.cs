@@ -36,11 +36,11 @@ namespace RecyclingIsMurder
         }
 
         /// <summary>
-        /// Always closes, whatever the current state, but leaves opened unchanged, so the next
-        /// Activate may toggle to closed.
+        /// Always closes, whatever the current state, so the next Activate opens.
         /// </summary>
         public override void Deactivate()
         {
+            opened = false;
             anim.SetBool("Open", false);
             boxCollider.enabled = true;
             Debug.Log("Box: open");

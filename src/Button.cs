@@ -5,7 +5,7 @@ namespace RecyclingIsMurder
     /// <summary>
     /// A lock with no key; it opens its targets only when solved is already true.
     /// </summary>
-    public class Button : Lock
+    public class Button : Lock, ILock
     {
         AudioSource audioClick;
 
@@ -72,12 +72,12 @@ namespace RecyclingIsMurder
         }
 
         /// <summary>
-        /// Clears solved, so later presses only blink the light; openLight is not null-checked
-        /// here.
+        /// Marks the button solved, so the next press opens its targets; openLight is not
+        /// null-checked here.
         /// </summary>
         public void Unlock()
         {
-            solved = false;
+            solved = true;
             openLight.SetClosed();
         }
     }

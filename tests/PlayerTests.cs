@@ -8,12 +8,6 @@ using Xunit;
 
 public class PlayerTests
 {
-    static void StartPlaying()
-    {
-        Play.Start();
-        Play.Button("Activate");
-    }
-
     static string Label(GameObject item) { return item.transform.GetChild(0).GetComponent<Text>().text; }
 
     [Fact]
@@ -35,7 +29,7 @@ public class PlayerTests
     [Fact]
     public void WalkMovesAlongTheHeadingAtHeightOnlyPastTheDeadZoneAndNotWhilePaused()
     {
-        StartPlaying();
+        Play.StartPlaying();
         Transform character = Play.Object("Character").transform;
         character.rotation = Quaternion.Euler(0, 90, 0);
 
@@ -55,7 +49,7 @@ public class PlayerTests
     [Fact]
     public void ComfortModeSnapsOncePerPushAndSmoothTurnFollowsTheStick()
     {
-        StartPlaying();
+        Play.StartPlaying();
         Transform character = Play.Object("Character").transform;
         Play.Frames(20);
 
@@ -76,7 +70,7 @@ public class PlayerTests
     [Fact]
     public void PitchStopsAt85DegreesUpAndDown()
     {
-        StartPlaying();
+        Play.StartPlaying();
         Transform head = Play.Object("Main Camera").transform;
 
         Play.Axis("LookVertical", 1f, 100);
@@ -88,7 +82,7 @@ public class PlayerTests
     [Fact]
     public void CrouchButtonLowersHeadAndBodyAndASecondPressRaisesThem()
     {
-        StartPlaying();
+        Play.StartPlaying();
         Transform head = Play.Object("Main Camera").transform, body = Play.Object("Body").transform;
 
         Play.Key(KeyCode.LeftControl);
@@ -103,7 +97,7 @@ public class PlayerTests
     [Fact]
     public void DPadMovesTheAimAndTheStickButtonJumpsToIt()
     {
-        StartPlaying();
+        Play.StartPlaying();
         Transform character = Play.Object("Character").transform, aim = Play.Object("Teleport Aim").transform;
 
         Play.Button("DRight");
@@ -117,7 +111,7 @@ public class PlayerTests
     [Fact]
     public void GrabButtonsSwitchTheActiveHandAndItsMaterials()
     {
-        StartPlaying();
+        Play.StartPlaying();
         var controller = Play.Get<Controller>("Character");
         Renderer left = Play.Object("Left Hand").transform.GetChild(0).GetComponent<Renderer>();
         Renderer right = Play.Object("Right Hand").transform.GetChild(0).GetComponent<Renderer>();
@@ -165,7 +159,7 @@ public class PlayerTests
     [Fact]
     public void ActivateAndAbortReachTheLookedAtObjectAndTheHandReachesForALock()
     {
-        StartPlaying();
+        Play.StartPlaying();
         var controller = Play.Get<Controller>("Character");
         GameObject key = Play.Object("Key");
         Vector3 keyPlace = key.transform.position;
@@ -190,7 +184,7 @@ public class PlayerTests
     [Fact]
     public void HandGrabsATargetInReachHoldsItAndRetreatsWhenItLeavesOrOnF()
     {
-        StartPlaying();
+        Play.StartPlaying();
         var hand = Play.Get<Hand>("Right Hand");
         Transform rest = Play.Object("Right Rest").transform;
         var target = new GameObject("Target").transform;
@@ -252,7 +246,7 @@ public class PlayerTests
     [Fact]
     public void ResumeRestartAndExitItems()
     {
-        StartPlaying();
+        Play.StartPlaying();
         GameObject character = Play.Object("Character");
         Play.Key(KeyCode.Escape);
         Assert.True(Game.paused);
@@ -277,7 +271,7 @@ public class PlayerTests
     [Fact]
     public void EscapePAndIKeysAndTheComfortAndPauseToggles()
     {
-        StartPlaying();
+        Play.StartPlaying();
         var menu = Play.Get<Menu>("Menu");
         var counter = Play.Get<FPSCounter>("FPS Counter");
 
