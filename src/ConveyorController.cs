@@ -43,9 +43,9 @@ namespace RecyclingIsMurder
         }
 
         /// <summary>
-        /// Not an override, so calls made through the Interactive base type do not reach it.
+        /// Overrides Interactive's, so the player's Activate reaches it through IInteractive.
         /// </summary>
-        public void Activate()
+        public override void Activate()
         {
             contextControls.SetActive(true);
             AddActive(this);
@@ -54,7 +54,7 @@ namespace RecyclingIsMurder
             Debug.Log(string.Format("ConveyorController {0} activated", transform.name));
         }
 
-        public void Deactivate()
+        public override void Deactivate()
         {
             activeControlSingles.Clear();
             currentlyInFocus = false;

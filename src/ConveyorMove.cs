@@ -89,6 +89,10 @@ namespace RecyclingIsMurder
             if (!stopped)
             {
                 MovePayload();
+                if (pulley != null)
+                {
+                    pulley.RotatePulleys();
+                }
             }
             ManualLift();
         }

@@ -41,7 +41,7 @@ namespace RecyclingIsMurder
 
 		public void HideConveyors(){
 			foreach(ConveyorMove conveyor in conveyors){
-				conveyor.Lift(ConveyorHeight.Low);
+				conveyor.Lift(ConveyorHeight.Hidden);
 			}
 		}
 

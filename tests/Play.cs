@@ -13,6 +13,7 @@ static class Play
     {
         Engine.Reset();
         Game.paused = false;
+        Game.useAnimators = false;
         MainScene.Register();
         Engine.LoadFirstScene();
         Frames(1);
