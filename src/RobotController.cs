@@ -51,13 +51,14 @@ namespace RecyclingIsMurder
 			ShowTestCube();
 			KeepHoldBaseAngle();
 			KeepHoldRotation();
-			KeepBallJointRotation();
 			robotArm.RotateBase(rotateBase);
 			robotArm.RotateJoint1(rotateJoint1);
 			robotArm.RotateJoint2(rotateJoint2);
 			robotArm.RotateJoint3(rotateJoint3);
 			robotArm.RotateJoint4(rotateJoint4);
 			robotArm.RotateBallJoint(ballJointX, ballJointZ);
+			// After the slider's pose, so a kept world rotation wins over it.
+			KeepBallJointRotation();
 			robotArm.RotateHold(rotateHold);
 			robotArm.RotateHand(rotateHand);
 		}

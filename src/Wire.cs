@@ -162,6 +162,7 @@ namespace RecyclingIsMurder
 
                         float scaleX = Mathf.Abs(wireSegment.x - previous.x) - 1f;
                         Vector3 scale = new Vector3(1f, 1f, scaleX);
+                        PlaceCableChannel(halfway, scale, 90f);
                     }
                     else
                     {
@@ -171,6 +172,7 @@ namespace RecyclingIsMurder
 
                         float scaleZ = Mathf.Abs(wireSegment.z - previous.z) - 1f;
                         Vector3 scale = new Vector3(1f, 1f, scaleZ);
+                        PlaceCableChannel(halfway, scale, 0f);
                     }
 
                 }
