@@ -10,7 +10,6 @@ namespace UnityEngine.SceneManagement
     internal sealed class SceneData
     {
         public string name;
-        public int buildIndex;
         public bool isLoaded = true;
     }
 
@@ -21,8 +20,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) { this.data = data; }
 
         public string name { get { return data == null ? null : data.name; } }
-        public int buildIndex { get { return data == null ? -1 : data.buildIndex; } }
-        public bool isLoaded { get { return data != null && data.isLoaded; } }
 
         public GameObject[] GetRootGameObjects()
         {
@@ -111,7 +108,7 @@ namespace UnityEngine.SceneManagement
             {
                 foreach (SceneData old in loaded.ToArray()) UnloadNow(old);
             }
-            var scene = new SceneData { name = build[index].Key, buildIndex = index };
+            var scene = new SceneData { name = build[index].Key };
             loaded.Add(scene);
             SceneData previous = active;
             if (mode == LoadSceneMode.Single || active == null) active = scene;
@@ -152,7 +149,7 @@ namespace UnityEngine.SceneManagement
             sceneLoaded = null;
             sceneUnloaded = null;
             layingOut = null;
-            active = new SceneData { name = "Untitled", buildIndex = -1 };
+            active = new SceneData { name = "Untitled" };
             loaded.Add(active);
         }
     }
