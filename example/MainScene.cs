@@ -63,10 +63,10 @@ public static class MainScene
         return hand;
     }
 
-    // The menu stands around the player's head: each item is 2 units away at its own pitch and yaw.
+    // The menu rides with the player around the head: each item is 2 units away at its own pitch and yaw.
     static Menu MakeMenu(Movement movement)
     {
-        GameObject menuObject = Make("Menu", null, new Vector3(0, 1.67f, 0));
+        GameObject menuObject = Make("Menu", movement.transform, new Vector3(0, 0.6f, 0));
         menuObject.tag = "Menu";
         var menu = menuObject.AddComponent<Menu>();
         GameObject root = Make("Menu Root", menuObject.transform, Vector3.zero);

@@ -239,10 +239,10 @@ namespace RecyclingIsMurder
 		private void GrabObject() {
 			// grab left or right depending on button press
 			if(grabLeft) {
-				SetRightHandActive(true);
+				SetRightHandActive(false);
 			}
 			if (grabRight) {
-				SetRightHandActive(false);
+				SetRightHandActive(true);
 			}
 		}
 

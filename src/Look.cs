@@ -109,6 +109,9 @@ namespace RecyclingIsMurder
 			else {
 				// reset values
 				objectInFocus = null;
+				if (lastLookedAtObject != null) {
+					lastLookedAtObject.Highlight(HighlightMode.None);
+				}
 				lastLookedAtObject = null;
 
 				// notify focus change

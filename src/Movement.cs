@@ -86,6 +86,11 @@ namespace RecyclingIsMurder
 					transform.rotation = charAngle;
 				}
 			}
+			else if (comfortMode)
+			{
+				// Back at rest the stick re-arms the snap turn.
+				ComfortMode(lookVector);
+			}
         }
 
         public void ComfortMode(Vector3 lookVector)

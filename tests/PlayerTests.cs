@@ -47,7 +47,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void ComfortModeSnapsOncePerPushAndSmoothTurnFollowsTheStick()
+    public void ComfortModeSnapsOncePerPushReArmsAtRestAndSmoothTurnFollowsTheStick()
     {
         Play.StartPlaying();
         Transform character = Play.Object("Character").transform;
@@ -55,10 +55,10 @@ public class PlayerTests
 
         Play.Axis("LookHorizontal", 1f, 20);
         Assert.Equal(30f, character.rotation.eulerAngles.y, 1);
-        Play.Axis("LookHorizontal", 0.2f, 1);
+        Play.Frames(1);
         Play.Axis("LookHorizontal", -1f, 1);
         Assert.Equal(0f, Mathf.Abs(Mathf.Abs(character.rotation.eulerAngles.y - 180f) - 180f), 1);
-        Play.Axis("LookHorizontal", 0.2f, 1);
+        Play.Frames(1);
         Play.Axis("LookHorizontal", 1f, 1);
         Assert.Equal(0f, Mathf.Abs(Mathf.Abs(character.rotation.eulerAngles.y - 180f) - 180f), 1);
 
@@ -116,19 +116,19 @@ public class PlayerTests
         Renderer left = Play.Object("Left Hand").transform.GetChild(0).GetComponent<Renderer>();
         Renderer right = Play.Object("Right Hand").transform.GetChild(0).GetComponent<Renderer>();
 
-        Play.Key(KeyCode.E);
+        Play.Key(KeyCode.Q);
         Assert.Same(controller.leftHand, controller.activeHand);
         Assert.Equal("hand", left.material.name);
         Assert.Equal("hand_ghost", right.material.name);
 
-        Play.Button("GrabLeft");
+        Play.Button("GrabRight");
         Assert.Same(controller.rightHand, controller.activeHand);
         Assert.Equal("hand", right.material.name);
         Assert.Equal("hand_ghost", left.material.name);
     }
 
     [Fact]
-    public void GazeSelectsTheLookedAtObjectAndMovesItsIndicator()
+    public void GazeSelectsTheLookedAtObjectMovesItsIndicatorAndDropsItsOutlineOnAWall()
     {
         Play.Start();
         Assert.Same(Play.Object("Start"), EventSystem.current.currentSelectedGameObject);
@@ -154,6 +154,13 @@ public class PlayerTests
         GameObject notReachable = Play.Object("P_NotReachableIndicator(Clone)");
         Assert.Equal(lockObject.transform.position, notReachable.transform.position);
         Assert.Null(Play.Object("P_ReachableIndicator(Clone)"));
+
+        GameObject wall = Play.Make("Wall", null, typeof(BoxCollider));
+        wall.transform.position = new Vector3(0, 1.67f, -3);
+        Play.GazeAt(key);
+        Play.GazeAt(wall);
+        Assert.False(key.GetComponent<Outline>().enabled);
+        Assert.False(lockObject.GetComponent<Outline>().enabled);
     }
 
     [Fact]
@@ -244,12 +251,15 @@ public class PlayerTests
     }
 
     [Fact]
-    public void ResumeRestartAndExitItems()
+    public void MenuOpensInTheGazeAfterWalkingAndResumeRestartAndExitItems()
     {
         Play.StartPlaying();
         GameObject character = Play.Object("Character");
+        Play.Axis("MoveHorizontal", 1f, 67);
         Play.Key(KeyCode.Escape);
+        Play.Frames(1);
         Assert.True(Game.paused);
+        Assert.Equal("Start", Play.Get<Look>("Main Camera").menuItem);
         GameObject start = Play.Object("Start");
 
         Choose("Resume");

@@ -37,7 +37,7 @@ public class PuzzleTests
         GameObject card = Make("Card", typeof(BoxCollider));
         card.transform.position = new Vector3(0, 1.67f, 1.5f);
         card.AddComponent<Card>().interactiveType = InteractiveType.Card;
-        Play.Key(KeyCode.E);
+        Play.Key(KeyCode.Q);
 
         Play.Button("Activate");
         Assert.Same(controller.leftHand.transform, card.transform.parent);
