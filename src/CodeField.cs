@@ -4,13 +4,15 @@ using UnityEngine.UI;
 namespace RecyclingIsMurder
 {
     /// <summary>
-    /// Digit field of a code lock; each field cycles 0..9 and asks its CodeEntry to compare all
-    /// fields after every change.
+    /// Digit field of a code lock; each field cycles 0..9 and asks its CodeEntry or CodeEntry2 to
+    /// compare all fields after every change.
     /// </summary>
     public class CodeField : Interactive, IInteractive, ILock
     {
         private Text textField;
         public CodeEntry codeEntry;
+        // Used where codeEntry is not set.
+        public CodeEntry2 codeEntry2;
         [Range(0, 10)]
         public int startValue;
         public int currentValue;
@@ -39,13 +41,13 @@ namespace RecyclingIsMurder
         public override void Activate()
         {
             // Input is ignored once LockFields ran or while the CodeEntry is inactive.
-            if (!locked && codeEntry.active)
+            if (!locked && EntryActive())
             {
                 // Wraps forward, so 9 goes to 0.
                 currentValue = (currentValue + 1) % 10;
                 Debug.Log("Current value " + currentValue);
                 textField.text = string.Format("{0}", currentValue);
-                codeEntry.Compare();
+                CompareEntry();
                 Debug.Log("Field activated");
             }
             else
@@ -56,7 +58,7 @@ namespace RecyclingIsMurder
 
         public override void Deactivate()
         {
-            if (!locked && codeEntry.active)
+            if (!locked && EntryActive())
             {
 
                 // C# remainder keeps the sign, so 0 - 1 gives -1 here, not 9; the check below does
@@ -68,12 +70,33 @@ namespace RecyclingIsMurder
                 }
                 Debug.Log("Current value " + currentValue);
                 textField.text = string.Format("{0}", currentValue);
-                codeEntry.Compare();
+                CompareEntry();
                 Debug.Log("Field deactivated");
             }
             else
             {
                 Debug.Log("Field already locked");
+            }
+        }
+
+        private bool EntryActive()
+        {
+            if (codeEntry != null)
+            {
+                return codeEntry.active;
+            }
+            return codeEntry2.active;
+        }
+
+        private void CompareEntry()
+        {
+            if (codeEntry != null)
+            {
+                codeEntry.Compare();
+            }
+            else
+            {
+                codeEntry2.Compare();
             }
         }
 

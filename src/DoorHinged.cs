@@ -19,6 +19,7 @@ namespace RecyclingIsMurder
 		/// Starts in the closed pose in world rotation, whatever the scene placed.
 		/// </summary>
 		private void Start(){
+			Setup();
 			rotClosed = Quaternion.Euler (0f, closed, 0f);
 			rotOpened = Quaternion.Euler (0f, opened, 0f);
 			transform.rotation = rotClosed;

@@ -60,7 +60,7 @@ namespace RecyclingIsMurder
             if (sceneCount > 1)
             {
                 // plocka ut aktuell senaste scen
-                Scene unloadScene = SceneManager.GetSceneAt(1);
+                Scene unloadScene = SceneManager.GetSceneAt(sceneCount - 1);
 
                 // ta bort från scen-listan
                 scenes.Remove(unloadScene);

@@ -125,12 +125,11 @@ namespace RecyclingIsMurder
         }
 
         /// <summary>
-        /// Assumes the slot itself is non-null; a null slot next to an occupied tile would throw
-        /// here.
+        /// A null slot counts as empty.
         /// </summary>
         private bool IsEmpty(int xpos, int zpos)
         {
-            return grid[xpos, zpos].item == null;
+            return grid[xpos, zpos] == null || grid[xpos, zpos].item == null;
         }
     }
 }

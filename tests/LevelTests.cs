@@ -26,6 +26,11 @@ public class LevelTests
         foreach (GameObject root in room.GetRootGameObjects()) Assert.Equal(root.name == "Room", root.activeSelf);
         Assert.Contains("Scene Test_LoadScene_02 already loaded", Play.Logged(() => loader.LoadScene(1)));
 
+        loader.LoadScene(3);
+        Play.Frames(1);
+        loader.UnloadScene();
+        Play.Frames(1);
+        Assert.Equal("Test_LoadScene_02", SceneManager.GetSceneAt(1).name);
         loader.UnloadScene();
         Play.Frames(1);
         Assert.Equal(1, SceneManager.sceneCount);
@@ -67,7 +72,7 @@ public class LevelTests
         Play.Start();
         var editor = Make("Wall Editor").AddComponent<WallEditor>();
 
-        TileNeighbours[,] walls = editor.FindWalls(Grid("##.", "#. "));
+        TileNeighbours[,] walls = editor.FindWalls(Grid("##.", "#. ", " # "));
 
         TileNeighbours corner = walls[0, 0];
         Assert.True(corner.empty);
@@ -82,6 +87,8 @@ public class LevelTests
         Assert.Equal(2, walls[2, 1].position.x);
         Assert.False(walls[2, 1].empty);
         Assert.False(walls[2, 0].left);
+        Assert.False(walls[1, 2].left);
+        Assert.False(walls[1, 2].top);
     }
 
     class Tray : BaseEditor

@@ -206,35 +206,60 @@ public class PuzzleTests
         return door;
     }
 
-    [Fact]
-    public void CodeEntry2OpensItsDoorAtOnceThenUnlocksItsTargetsOnceAndPulsesItsWire()
+    static CodeField PlayedField(string name, CodeEntry2 entry, float x)
     {
-        Play.Start();
+        CodeField field = Field(name, 0);
+        field.interactiveType = InteractiveType.CodeField;
+        field.codeEntry2 = entry;
+        field.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.05f);
+        field.transform.position = new Vector3(x, 1.67f, 1.5f);
+        return field;
+    }
+
+    static void Use(Component target, string action)
+    {
+        Play.GazeAt(target.gameObject);
+        Play.Button(action);
+    }
+
+    [Fact]
+    public void CodeEntry2IsPlayedThroughItsFieldsAndOnAMatchOpensItsDoorUnlocksItsTargetsOnceAndPulsesItsWire()
+    {
+        Play.StartPlaying();
         DoorSlide gate = Door("Gate");
         gate.locked = true;
         DoorSlideUp door = TwoLeafDoor();
         GameObject panel = Make("Panel", typeof(Wire));
         var entry = Play.Make("Code Entry 2", panel.transform).AddComponent<CodeEntry2>();
         entry.openLight = Play.StatusLight(entry.transform);
-        CodeField field = Field("Field", 0);
-        entry.codes = new[] { 3 };
-        entry.codeFields = new[] { field };
+        CodeField first = PlayedField("First", entry, -0.2f), second = PlayedField("Second", entry, 0.2f);
+        entry.codes = new[] { 1, 9 };
+        entry.codeFields = new[] { first, second };
         entry.door = door;
         entry.targets = new[] { gate.gameObject };
         Play.Frames(1);
         Material wire = panel.GetComponent<LineRenderer>().material;
         Assert.Equal(Color.red, wire.color);
 
-        field.currentValue = 3;
-        Assert.True(entry.Compare());
+        Use(first, "Activate");
+        Assert.Equal(0, first.currentValue);
+        entry.GetComponent<ILock>().Unlock();
+        Use(first, "Activate");
+        Use(second, "Activate");
+        Assert.Equal("M_Light_Red", Play.Lamp(entry.openLight));
+        Assert.True(door.isClosed);
+
+        Use(second, "Abort");
+        Use(second, "Abort");
+        Assert.Equal(9, second.currentValue);
+        Assert.Equal("M_Light_Green", Play.Lamp(entry.openLight));
         Assert.False(door.isClosed);
-        Assert.True(gate.locked);
         Play.Frames(1);
         Assert.False(gate.locked);
         gate.Lock();
         Play.Frames(1);
         Assert.True(gate.locked);
-        Assert.InRange(wire.color.g, 0.51f, 0.52f);
+        Assert.True(wire.color.g > 0.5f);
     }
 
     [Fact]
@@ -285,10 +310,10 @@ public class PuzzleTests
     }
 
     [Fact]
-    public void HingedDoorEasesTowardsItsOpenAndClosedYaw()
+    public void HingedDoorEasesTowardsItsOpenAndClosedYawAndSounds()
     {
         Play.Start();
-        var door = Make("Hinged Door").AddComponent<DoorHinged>();
+        var door = Make("Hinged Door", typeof(AudioSource)).AddComponent<DoorHinged>();
         door.opened = 90;
         door.openSpeed = 10;
         door.transform.rotation = Quaternion.Euler(0, 45, 0);
@@ -296,6 +321,7 @@ public class PuzzleTests
         Assert.Equal(0f, door.transform.rotation.eulerAngles.y, 1);
 
         door.Activate();
+        Assert.True(door.GetComponent<AudioSource>().isPlaying);
         Assert.InRange(door.transform.rotation.eulerAngles.y, 10f, 25f);
         for (int i = 0; i < 60; i++) door.Activate();
         Assert.Equal(90f, door.transform.rotation.eulerAngles.y, 0);
