@@ -90,8 +90,8 @@ namespace RecyclingIsMurder
         }
 
         /// <summary>
-        /// Animator path only; with animators off this does nothing. High fires no trigger, and
-        /// Turn flips only between steps 0 and 1.
+        /// With animators off, heights go through Lift2 and Turn takes one quarter step right.
+        /// With animators, High fires no trigger, and Turn flips only between steps 0 and 1.
         /// </summary>
         public void Lift(ConveyorHeight height)
         {
@@ -122,6 +122,14 @@ namespace RecyclingIsMurder
                         }
                         break;
                 }
+            }
+            else if (height == ConveyorHeight.Turn)
+            {
+                TurnRight();
+            }
+            else
+            {
+                Lift2(height);
             }
         }
 

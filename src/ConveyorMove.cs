@@ -59,15 +59,13 @@ namespace RecyclingIsMurder
             pulley = GetComponent<Pulley>();
             conAnimate = GetComponent<ConveyorAnimate>();
             target = transform.position;
+            conveyorEdge = conveyorWidth / 2;
 
             // A payload placed in the scene starts moving right away.
             if (payload != null)
             {
                 NewPayLoad();
             }
-            // Computed after NewPayLoad, so a payload set in the scene starts with edge 0, at the
-            // center.
-            conveyorEdge = conveyorWidth / 2;
         }
 
         void Move()
@@ -124,6 +122,8 @@ namespace RecyclingIsMurder
             {
                 conAnimate.MoveUp();
             }
+            // G and H have applied their height already; Lift must not turn the belt again.
+            lastHeight = height;
         }
 
         public void Lift(ConveyorHeight height)

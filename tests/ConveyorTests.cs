@@ -27,19 +27,26 @@ public class ConveyorTests
 
     static bool Trigger(Component c, string name) { return c.GetComponent<Animator>().GetBool(name); }
 
+    // The heights of a belt's base and moving parts.
+    static Vector3 Heights(ConveyorMove belt)
+    {
+        return new Vector3(belt.transform.GetChild(0).localPosition.y, belt.transform.GetChild(1).localPosition.y, 0);
+    }
+
     [Fact]
-    public void BeltCarriesItsPayloadEdgeToEdgeAndHandsItOnOnceTheNextIsEmpty()
+    public void BeltCarriesItsPayloadFromItsEdgeToTheFarEdgeAndHandsItOnOnceTheNextIsEmpty()
     {
         Play.Start();
         ConveyorMove first = Belt("First"), second = Belt("Second");
         first.nextElement = new[] { second };
         GameObject box = Make("Box"), other = Make("Other");
+        second.payload = other;
         Transform wheel = first.transform.GetChild(1).GetChild(0);
         Play.Frames(1);
+        Assert.InRange(other.transform.localPosition.x, 0.45f, 0.5f);
         int centre = 0;
         first.atcenter += () => centre++;
         Hand(first, box);
-        Hand(second, other);
         Assert.Equal(new Vector3(0.5f, 1, 0), box.transform.localPosition);
 
         Play.Frames(12);
@@ -209,7 +216,6 @@ public class ConveyorTests
     public void ConveyorSetAndItsLockAdaptersStopStartLiftAndHide()
     {
         Play.Start();
-        Game.useAnimators = true;
         ConveyorMove belt = Belt("Belt"), other = Belt("Other");
         GameObject go = Make("Set");
         go.AddComponent<ConveyorSet>().conveyors = new[] { belt };
@@ -233,22 +239,19 @@ public class ConveyorTests
         Assert.True(belt.stopped);
 
         hider.Unlock();
-        Assert.True(Trigger(belt, "Down"));
-        Assert.False(Trigger(belt, "Up"));
+        Assert.Equal(new Vector3(-1f, -0.4f, 0), Heights(belt));
         hider.Lock();
-        Assert.True(Trigger(belt, "Up"));
+        Assert.Equal(new Vector3(0f, -0.4f, 0), Heights(belt));
         Play.Key(KeyCode.Q);
-        Assert.True(Trigger(other, "Down"));
-        Assert.False(Trigger(other, "Up"));
+        Assert.Equal(new Vector3(-1f, -0.4f, 0), Heights(other));
         unhider.Lock();
-        Assert.True(Trigger(other, "Up"));
+        Assert.Equal(new Vector3(0f, -0.4f, 0), Heights(other));
     }
 
     [Fact]
     public void ControllerShowsItsContextControlsWhileAControlIsActiveAndHidesThemFiveSecondsAfter()
     {
         Play.StartPlaying();
-        Game.useAnimators = true;
         ConveyorMove belt = Belt("Belt");
         GameObject go = Make("Conveyor Controller", typeof(BoxCollider));
         go.transform.position = new Vector3(0, 1.67f, 1.5f);
@@ -279,9 +282,9 @@ public class ConveyorTests
 
         Play.Key(KeyCode.J);
         Assert.True(controller.hideAll);
-        Assert.True(Trigger(belt, "Down"));
+        Assert.Equal(new Vector3(-1f, -0.4f, 0), Heights(belt));
         Play.Key(KeyCode.K);
-        Assert.True(Trigger(belt, "Up"));
+        Assert.Equal(new Vector3(0f, -0.4f, 0), Heights(belt));
     }
 
     [Fact]
@@ -323,7 +326,6 @@ public class ConveyorTests
     public void CardSlotTurnsAQuarterStepAndTurnsItsFreeConveyorOnce()
     {
         Play.StartPlaying();
-        Game.useAnimators = true;
         ConveyorMove belt = Belt("Belt");
         GameObject go = Make("Card Slot", typeof(BoxCollider));
         go.transform.position = new Vector3(0, 1.67f, 1.5f);
@@ -343,7 +345,7 @@ public class ConveyorTests
         Play.Button("Activate");
         Play.Frames(1);
         Assert.Equal(270f, go.transform.localRotation.eulerAngles.z, 1);
-        Assert.Equal(0, belt.rotationStep);
+        Assert.Equal(2, belt.rotationStep);
 
         slot.fixedTile = true;
         Assert.Contains("CardSlot: Tile cannot be turned", Play.Logged(() => Play.Button("Activate")));
