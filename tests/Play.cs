@@ -66,6 +66,13 @@ static class Play
         Frames(1);
     }
 
+    // Looks at the object and takes the action on it.
+    public static void Use(GameObject target, string action)
+    {
+        GazeAt(target);
+        Button(action);
+    }
+
     public static GameObject Object(string name) { return GameObject.Find(name); }
 
     public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }

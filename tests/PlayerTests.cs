@@ -219,8 +219,7 @@ public class PlayerTests
 
     static void Choose(string item)
     {
-        Play.GazeAt(Play.Object(item));
-        Play.Button("Activate");
+        Play.Use(Play.Object(item), "Activate");
     }
 
     [Fact]

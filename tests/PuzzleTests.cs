@@ -45,8 +45,7 @@ public class PuzzleTests
         Assert.True(controller.leftHand.GetComponent<AudioSource>().isPlaying);
         Assert.Contains(card, controller.inventory);
 
-        Play.GazeAt(card);
-        Play.Button("Abort");
+        Play.Use(card, "Abort");
         Assert.Null(card.transform.parent);
         Assert.Equal(new Vector3(0, 1.67f, 1.5f), card.transform.position);
         Assert.Empty(controller.inventory);
@@ -216,12 +215,6 @@ public class PuzzleTests
         return field;
     }
 
-    static void Use(Component target, string action)
-    {
-        Play.GazeAt(target.gameObject);
-        Play.Button(action);
-    }
-
     [Fact]
     public void CodeEntry2IsPlayedThroughItsFieldsAndOnAMatchOpensItsDoorUnlocksItsTargetsOnceAndPulsesItsWire()
     {
@@ -241,16 +234,16 @@ public class PuzzleTests
         Material wire = panel.GetComponent<LineRenderer>().material;
         Assert.Equal(Color.red, wire.color);
 
-        Use(first, "Activate");
+        Play.Use(first.gameObject, "Activate");
         Assert.Equal(0, first.currentValue);
         entry.GetComponent<ILock>().Unlock();
-        Use(first, "Activate");
-        Use(second, "Activate");
+        Play.Use(first.gameObject, "Activate");
+        Play.Use(second.gameObject, "Activate");
         Assert.Equal("M_Light_Red", Play.Lamp(entry.openLight));
         Assert.True(door.isClosed);
 
-        Use(second, "Abort");
-        Use(second, "Abort");
+        Play.Use(second.gameObject, "Abort");
+        Play.Use(second.gameObject, "Abort");
         Assert.Equal(9, second.currentValue);
         Assert.Equal("M_Light_Green", Play.Lamp(entry.openLight));
         Assert.False(door.isClosed);
