@@ -51,7 +51,7 @@ namespace RecyclingIsMurder
         {
             // Rewritten every frame, so the z angle always follows startRotation even when changed
             // in the inspector.
-            transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, -startRotation * 90f);
+            transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles.x, transform.localRotation.eulerAngles.y, -startRotation * 90f);
 
             // Re-applies the pose whenever startRotation changes, whether by CheckCardSlot or the
             // inspector.
@@ -126,7 +126,7 @@ namespace RecyclingIsMurder
         public void TurnRight()
         {
             // Maps step 1 to 270 and step 0 to 0 degrees around z.
-            transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, ((4 - startRotation) % 4) * 90f);
+            transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles.x, transform.localRotation.eulerAngles.y, ((4 - startRotation) % 4) * 90f);
         }
     }
 }

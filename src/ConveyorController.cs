@@ -99,6 +99,7 @@ namespace RecyclingIsMurder
                     break;
                 case HighlightMode.Selected:
                     contextControls.SetActive(true);
+                    AddActive(this);
                     break;
             }
             base.Highlight(highlit);

@@ -329,6 +329,7 @@ public class ConveyorTests
         ConveyorMove belt = Belt("Belt");
         GameObject go = Make("Card Slot", typeof(BoxCollider));
         go.transform.position = new Vector3(0, 1.67f, 1.5f);
+        go.transform.rotation = Quaternion.Euler(0, 90, 0);
         GameObject snap = Play.Make("Snap", go.transform);
         Play.Make("Card", snap.transform, typeof(Card));
         var slot = go.AddComponent<CardSlot>();
@@ -345,6 +346,7 @@ public class ConveyorTests
         Play.Button("Activate");
         Play.Frames(1);
         Assert.Equal(270f, go.transform.localRotation.eulerAngles.z, 1);
+        Assert.Equal(90f, go.transform.localRotation.eulerAngles.y, 1);
         Assert.Equal(2, belt.rotationStep);
 
         slot.fixedTile = true;
