@@ -50,6 +50,7 @@ namespace RecyclingIsMurder
                 anim.SetTrigger(Natural);
                 targetPos = restingPos;
 				moving = Handgesture.Retreating;
+				progress = 0;
 			}
 		}
 
@@ -113,6 +114,7 @@ namespace RecyclingIsMurder
 				} else {
 					targetPos = restingPos;
 					moving = Handgesture.Retreating;
+					progress = 0;
 				}
 			}
 		}

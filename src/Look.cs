@@ -149,9 +149,14 @@ namespace RecyclingIsMurder
 				// technically the following code doesn't look at the object, it looks at the hit (which could be anywhere on the terrain)
 				objectInFocus = IsInteractive(hit);
 			} else {
-				// With no hit the indicator parks at the origin and objectInFocus keeps its last
-				// value.
+				// With no hit the indicator parks at the origin and nothing stays in focus.
 				hitIndicator.transform.position = Vector3.zero;
+				objectInFocus = null;
+				lookedAtObject = null;
+				if (lastLookedAtObject != null) {
+					lastLookedAtObject.Highlight(HighlightMode.None);
+				}
+				lastLookedAtObject = null;
 			}
 
 			if (objectInFocus != null)
@@ -188,6 +193,7 @@ namespace RecyclingIsMurder
 				focusIndicator.gameObject.SetActive(false);
 				lastObjectInFocus = null;
                 drawer = null;
+                lastDrawer = null;
             }
 		}
 		private void CheckAndOpenDrawer(GameObject objectInFocus)
@@ -204,6 +210,7 @@ namespace RecyclingIsMurder
             else
             {
                 drawer = null;
+                lastDrawer = null;
             }
 
 		}

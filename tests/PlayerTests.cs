@@ -161,6 +161,22 @@ public class PlayerTests
         Play.GazeAt(wall);
         Assert.False(key.GetComponent<Outline>().enabled);
         Assert.False(lockObject.GetComponent<Outline>().enabled);
+
+        var look = Play.Get<Look>("Main Camera");
+        var drawer = Play.Make("Drawer", null, typeof(Animator), typeof(BoxCollider)).AddComponent<Drawer>();
+        drawer.transform.position = new Vector3(1, 1.67f, 1.5f);
+        Play.GazeAt(drawer.gameObject);
+        Play.GazeAt(wall);
+        Play.GazeAt(drawer.gameObject);
+        Assert.Same(drawer, look.drawer);
+
+        Play.GazeAt(key);
+        Play.Make("Sky", null).transform.position = new Vector3(0, 50, 0);
+        Play.GazeAt(Play.Object("Sky"));
+        Assert.Null(look.drawer);
+        Assert.False(key.GetComponent<Outline>().enabled);
+        Play.Button("Activate");
+        Assert.Null(key.transform.parent);
     }
 
     [Fact]
