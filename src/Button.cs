@@ -72,13 +72,15 @@ namespace RecyclingIsMurder
         }
 
         /// <summary>
-        /// Marks the button solved, so the next press opens its targets; openLight is not
-        /// null-checked here.
+        /// Marks the button solved, so the next press opens its targets.
         /// </summary>
         public void Unlock()
         {
             solved = true;
-            openLight.SetClosed();
+            if (openLight != null)
+            {
+                openLight.SetClosed();
+            }
         }
     }
 }

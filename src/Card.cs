@@ -28,8 +28,8 @@ namespace RecyclingIsMurder
             // Needs an object tagged "Player" with a Controller, or Setup throws.
             controller = GameObject.FindGameObjectWithTag("Player").GetComponent<Controller>();
 
-            defaultPosition = transform.localPosition;
-            defaultRotation = transform.localRotation;
+            defaultPosition = transform.position;
+            defaultRotation = transform.rotation;
             // Hold pose is local to the hand, so the card follows the hand.
             holdPosition = new Vector3(0, 0, 0.1f);
             holdRotation = Quaternion.Euler(90f, 10f, 45f);
@@ -52,8 +52,7 @@ namespace RecyclingIsMurder
         public override void Deactivate()
         {
             Debug.Log("Card deactivated");
-            // Unparented, so the stored local pose now applies in world space; it returns exactly
-            // to its start only if it began without a parent.
+            // Unparented, so the stored world pose applies as the local one.
             transform.parent = null;
 
             transform.localPosition = defaultPosition;

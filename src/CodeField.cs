@@ -13,7 +13,7 @@ namespace RecyclingIsMurder
         public CodeEntry codeEntry;
         // Used where codeEntry is not set.
         public CodeEntry2 codeEntry2;
-        [Range(0, 10)]
+        [Range(0, 9)]
         public int startValue;
         public int currentValue;
 

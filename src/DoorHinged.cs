@@ -26,14 +26,18 @@ namespace RecyclingIsMurder
 		}
 		
 		/// <summary>
-		/// Skips the locked check of the base class, so locking has no effect on this door.
+		/// Moves one easing step per call, unless locked.
 		/// </summary>
 		public override void Activate(){
-			OpenDoor ();
+			if (!locked) {
+				OpenDoor ();
+			}
 		}
 		
 		public override void Deactivate(){
-			CloseDoor ();
+			if (!locked) {
+				CloseDoor ();
+			}
 		}
 		
 		

@@ -62,9 +62,13 @@ namespace RecyclingIsMurder
 				if (isClosed) {
 					downIsClosing = true;
 					upIsClosing = true;
+					downIsOpening = false;
+					upIsOpening = false;
 				} else {
 					downIsOpening = true;
 					upIsOpening = true;
+					downIsClosing = false;
+					upIsClosing = false;
 				}
 			}
 		}
@@ -92,6 +96,7 @@ namespace RecyclingIsMurder
 		/// stopDistance (2 mm) and its flag clears.
 		/// </summary>
 		protected override void OpenDoor(){
+			isClosed = false;
 			// down, if open movement is finished a few milimeters before end position, stop and close opening process
 			if ((endDown - doorDown.transform.position).magnitude < stopDistance) {
 				doorDown.transform.position = endDown; 
@@ -110,6 +115,7 @@ namespace RecyclingIsMurder
 		}
 		
 		protected override void CloseDoor(){
+			isClosed = true;
 			// down
 			if ((startDown - doorDown.transform.position).magnitude < stopDistance) {
 				doorDown.transform.position = startDown; 

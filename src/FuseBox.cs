@@ -18,8 +18,7 @@ namespace RecyclingIsMurder
 
 		private void Start(){
 			Setup();
-			// The coroutine object is created once here and passed to StartCoroutine by both
-			// preparations.
+			// Each preparation starts a fresh WaitForClose; a finished one would not run again.
 			coroutine = WaitForClose(1);
 		}
 
@@ -34,6 +33,7 @@ namespace RecyclingIsMurder
 			anim.SetBool("Closed", true);
 			Debug.Log ("FuseBox: Opening fuse");
 			audioOpen.Play ();
+			coroutine = WaitForClose(1);
 			StartCoroutine (coroutine);
 		}
 
@@ -41,6 +41,7 @@ namespace RecyclingIsMurder
 			anim.SetBool("Closed", false);
 			Debug.Log ("FuseBox: Closing fuse");
 			audioClose.Play ();
+			coroutine = WaitForClose(1);
 			StartCoroutine(coroutine);
 			audioClose.Play ();
 		}

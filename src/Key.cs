@@ -24,9 +24,9 @@ namespace RecyclingIsMurder
 
             // Needs a scene object named "Character" carrying a Controller.
             controller = GameObject.Find("Character").GetComponent<Controller>();
-            // Local pose is saved at start so Deactivate can restore it after unparenting.
-            defaultPosition = transform.localPosition;
-            defaultRotation = transform.localRotation;
+            // World pose is saved at start so Deactivate can restore it after unparenting.
+            defaultPosition = transform.position;
+            defaultRotation = transform.rotation;
 
             holdPosition = new Vector3(0, 0, .1f);
             holdRotation = Quaternion.Euler(90, 10, 45);
@@ -54,7 +54,7 @@ namespace RecyclingIsMurder
         {
             Debug.Log("Key deactivated");
             // After unparenting, local values are world values, so the key returns to its saved
-            // pose only if it started without a parent.
+            // world pose.
             transform.parent = null;
 
             transform.localPosition = defaultPosition;

@@ -21,6 +21,8 @@ namespace RecyclingIsMurder
         protected override void Setup()
         {
             base.Setup();
+            // The slot keeps the key, so CheckInventory hands it over as acceptedKey.
+            destroyKeyOnUnlock = false;
 
             // Slide runs between these local offsets under the slot.
             start = new Vector3(0, -0.05f, 0);
@@ -30,8 +32,7 @@ namespace RecyclingIsMurder
         // Key moves into the keyslot
         protected override void UnlockPreparation()
         {
-            // acceptedKey is set only when destroyKeyOnUnlock is false; with it true this would
-            // dereference null.
+            // acceptedKey is set because Setup turns destroyKeyOnUnlock off.
             acceptedKey.transform.SetParent(transform);
             acceptedKey.transform.localPosition = start;
             acceptedKey.transform.localRotation = Quaternion.Euler(0, 90, -90);

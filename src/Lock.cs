@@ -136,8 +136,10 @@ namespace RecyclingIsMurder
         public override void Deactivate()
         {
             LockPreparation();
-            // openLight is not null-checked here, unlike the Status helpers.
-            openLight.SwitchLight(false);
+            if (openLight != null)
+            {
+                openLight.SwitchLight(false);
+            }
 
         }
 

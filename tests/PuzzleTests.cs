@@ -34,9 +34,13 @@ public class PuzzleTests
     {
         Play.StartPlaying();
         var controller = Play.Get<Controller>("Character");
-        GameObject card = Make("Card", typeof(BoxCollider));
+        Transform shelf = Make("Shelf").transform;
+        shelf.position = new Vector3(0, 1, 0);
+        GameObject card = Play.Make("Card", shelf, typeof(BoxCollider));
         card.transform.position = new Vector3(0, 1.67f, 1.5f);
         card.AddComponent<Card>().interactiveType = InteractiveType.Card;
+        var key = Play.Make("Key 2", shelf).AddComponent<Key>();
+        key.transform.position = new Vector3(1, 1, 1);
         Play.Key(KeyCode.Q);
 
         Play.Button("Activate");
@@ -49,6 +53,9 @@ public class PuzzleTests
         Assert.Null(card.transform.parent);
         Assert.Equal(new Vector3(0, 1.67f, 1.5f), card.transform.position);
         Assert.Empty(controller.inventory);
+        key.Activate();
+        key.Deactivate();
+        Assert.Equal(new Vector3(1, 1, 1), key.transform.position);
     }
 
     [Fact]
@@ -90,6 +97,8 @@ public class PuzzleTests
         Assert.True(Closed(Play.Object("Door").transform));
         Play.Button("Abort");
         Assert.Equal("M_Light_Red", Play.Lamp(lockScript.openLight));
+        lockScript.openLight = null;
+        lockScript.Deactivate();
     }
 
     [Fact]
@@ -99,7 +108,6 @@ public class PuzzleTests
         GameObject key = Play.Object("Key");
         Play.Button("Activate");
         var slot = Locked<KeycardSlot>("Keycard Slot");
-        slot.destroyKeyOnUnlock = false;
         Play.Frames(1);
 
         slot.Activate();
@@ -320,6 +328,9 @@ public class PuzzleTests
         Assert.Equal(90f, door.transform.rotation.eulerAngles.y, 0);
         for (int i = 0; i < 60; i++) door.Deactivate();
         Assert.Equal(0f, door.transform.rotation.eulerAngles.y, 0);
+        door.Lock();
+        door.Activate();
+        Assert.Equal(0f, door.transform.rotation.eulerAngles.y, 0);
     }
 
     [Fact]
@@ -330,7 +341,7 @@ public class PuzzleTests
         Transform down = door.transform.GetChild(0), up = door.transform.GetChild(1);
         Play.Frames(1);
 
-        door.isClosed = false;
+        door.Activate();
         Play.Frames(40);
         Assert.Equal(new Vector3(0, -1.3f, 0), down.position);
         Assert.Equal(new Vector3(0, 2.3f, 0), up.position);
@@ -338,6 +349,12 @@ public class PuzzleTests
         Play.Frames(40);
         Assert.Equal(Vector3.zero, down.position);
         Assert.Equal(new Vector3(0, 1, 0), up.position);
+        door.Activate();
+        Play.Frames(3);
+        door.Deactivate();
+        Play.Frames(60);
+        Assert.Equal(Vector3.zero, down.position);
+        Assert.True(door.isClosed);
     }
 
     [Fact]
