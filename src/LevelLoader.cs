@@ -33,6 +33,13 @@ namespace RecyclingIsMurder
 
         }
 
+        private void OnDestroy()
+        {
+            SceneManager.activeSceneChanged -= SceneChanged;
+            SceneManager.sceneLoaded -= SceneLoaded;
+            SceneManager.sceneUnloaded -= SceneUnloaded;
+        }
+
         public void LoadScene(int index)
         {
             // The index must be inside sceneNames, or this throws IndexOutOfRangeException.

@@ -67,7 +67,11 @@ namespace RecyclingIsMurder
 
 		void DrawLine(Vector3 start, Vector3 end, Color color)
 		{
-			lineRenderer = gameObject.AddComponent<LineRenderer>(); 
+			lineRenderer = GetComponent<LineRenderer>();
+			if (lineRenderer == null)
+			{
+				lineRenderer = gameObject.AddComponent<LineRenderer>(); 
+			}
             Color startColor = Color.red;
             Color endColor = Color.green;
 
@@ -130,7 +134,11 @@ namespace RecyclingIsMurder
             // Plocka ut punkterna på banan den ska gå
             List<Vector3> wirePoints = CalculatePath(startPos, endPos);
 
-            lineRenderer = gameObject.AddComponent<LineRenderer>();
+            lineRenderer = GetComponent<LineRenderer>();
+            if (lineRenderer == null)
+            {
+                lineRenderer = gameObject.AddComponent<LineRenderer>();
+            }
 
             lineRenderer.SetWidth(0.3f, 0.3f);
             lineRenderer.SetVertexCount(wirePoints.Count);

@@ -137,6 +137,8 @@ public class LevelTests
         wire.ChangeColor(Color.green);
         Play.Frames(3);
         Assert.Equal(Color.green, line.material.color);
+        wire.SetEndPoints(Vector3.zero, Vector3.one);
+        Assert.Equal(new Vector3(1, 0.1f, 1), line.GetPosition(1));
     }
 
     [Fact]
@@ -145,6 +147,7 @@ public class LevelTests
         Play.Start();
         var wire = Make("Wire").AddComponent<Wire>();
 
+        wire.SetEndPoints(Vector3.zero, Vector3.one);
         wire.DrawLineToGate(Vector3.zero, new Vector3(4, 0, 3), Color.green);
 
         var line = wire.GetComponent<LineRenderer>();

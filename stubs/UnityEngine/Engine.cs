@@ -296,7 +296,8 @@ namespace UnityEngine
         {
             c.destroyed = true;
             var mb = c as MonoBehaviour;
-            if (mb == null) return;
+            if ((object)mb == null) return;
+            Send(mb, "OnDestroy", null);
             behaviours.Remove(mb);
             coroutines.RemoveAll(co => co.owner == mb);
         }

@@ -109,6 +109,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            // As in Unity, a GameObject holds one Renderer; adding a second gives null.
+            if (typeof(Renderer).IsAssignableFrom(type) && GetComponent(typeof(Renderer)) != null) return null;
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
                 if (GetComponent(require.requiredType) == null) AddComponent(require.requiredType);
