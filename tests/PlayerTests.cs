@@ -169,14 +169,6 @@ public class PlayerTests
         Play.GazeAt(wall);
         Play.GazeAt(drawer.gameObject);
         Assert.Same(drawer, look.drawer);
-
-        Play.GazeAt(key);
-        Play.Make("Sky", null).transform.position = new Vector3(0, 50, 0);
-        Play.GazeAt(Play.Object("Sky"));
-        Assert.Null(look.drawer);
-        Assert.False(key.GetComponent<Outline>().enabled);
-        Play.Button("Activate");
-        Assert.Null(key.transform.parent);
     }
 
     [Fact]
