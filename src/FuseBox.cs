@@ -18,8 +18,6 @@ namespace RecyclingIsMurder
 
 		private void Start(){
 			Setup();
-			// Each preparation starts a fresh WaitForClose; a finished one would not run again.
-			coroutine = WaitForClose(1);
 		}
 
 		protected override void Setup(){
@@ -33,6 +31,7 @@ namespace RecyclingIsMurder
 			anim.SetBool("Closed", true);
 			Debug.Log ("FuseBox: Opening fuse");
 			audioOpen.Play ();
+			// Each preparation starts a fresh WaitForClose; a finished one would not run again.
 			coroutine = WaitForClose(1);
 			StartCoroutine (coroutine);
 		}
