@@ -33,7 +33,7 @@ namespace RecyclingIsMurder
 			openTargets = new ILock[targets.Length];
 			for (int i = 0; i < targets.Length; i++) {
 				// get target component
-				openTargets [i] = (ILock)targets [i].GetComponent<ILock> ();
+				openTargets [i] = targets [i].GetComponent<ILock> ();
 
 				// debug log
 				if (openTargets [i] == null) {
