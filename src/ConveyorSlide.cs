@@ -5,18 +5,18 @@ namespace RecyclingIsMurder
 	public class ConveyorSlide : ConveyorMove {
 
 		public Transform slideContainer;
-		private Animator anim1;
+		private Animator sliderAnim;
 
 
 		public ConveyorSlide(){}
 		
 		private void Start(){
-			anim1 = transform.FindChild("Slider").GetComponent<Animator> ();
+			sliderAnim = transform.FindChild("Slider").GetComponent<Animator> ();
 			Setup();
 		}
 		
 		private void Setup(){
-			anim1 = transform.FindChild("Slider").GetComponent<Animator> ();
+			sliderAnim = transform.FindChild("Slider").GetComponent<Animator> ();
 		}
 
 		/// <summary>
@@ -27,7 +27,7 @@ namespace RecyclingIsMurder
 			Debug.Log ("NewPayLoad called in ConveyerSlide");
 			payload.transform.SetParent (slideContainer);
 			payload.transform.localPosition = Vector3.zero;
-			anim1.SetTrigger ("Slide");
+			sliderAnim.SetTrigger ("Slide");
 		}
 
 		private void LateUpdate(){

@@ -18,14 +18,14 @@ namespace RecyclingIsMurder
 
         void Update()
         {
-            var looAtObj = look.lookedAtObject;
+            var lookAtObj = look.lookedAtObject;
             // Rebuilds the string only when the target changes; empty means nothing is looked at.
-            if (lastLookedAtObject != looAtObj)
+            if (lastLookedAtObject != lookAtObj)
             {
-                lastLookedAtObject = looAtObj;
-                if (looAtObj != null)
+                lastLookedAtObject = lookAtObj;
+                if (lookAtObj != null)
                 {
-                    this.lookedAtObject = looAtObj.ToString();
+                    this.lookedAtObject = lookAtObj.ToString();
                 }
                 else
                 {
